@@ -1,10 +1,15 @@
 using System;
 using UnityEngine;
+using FistVR;
 
 namespace RalvaRix.BubbleLevelSet
 {
     public partial class BubbleLevel : MonoBehaviour
     {
+        public FVRFireArmAttachment attachment;
+        public GameObject baseObject;
+        public GameObject level_bubble;
+
         // Use this for initialization
         void Start()
         {

@@ -1,10 +1,15 @@
 using System;
 using UnityEngine;
+using FistVR;
 
 namespace RalvaRix.BubbleLevelSet
 {
     public partial class BubbleLevelMountTest : MonoBehaviour
     {
+        public FVRFireArmAttachment attachment;
+        public GameObject level_bubble;
+        public Transform customPivot;
+
         // Use this for initialization
         void Start()
         {

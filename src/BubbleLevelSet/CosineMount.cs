@@ -4,6 +4,8 @@ namespace RalvaRix.BubbleLevelSet
 {
     public partial class CosineMount : MonoBehaviour
     {
+        public GameObject wheel;
+
         // Use this for initialization
         void Start()
         {

@@ -1,4 +1,5 @@
 using BepInEx;
+using BepInEx.Logging;
 using HarmonyLib;
 using RalvaRix;
 using OtherLoader;
@@ -12,6 +13,9 @@ namespace RalvaRix.NightForcePlus
     [BepInDependency("RalvaRix.OtherLoader")]
     public partial class NightForcePlusPlugin : BaseUnityPlugin
     {
+        public static string BasePath;
+        public static new ManualLogSource Logger;
+
         /// <summary>
         /// Runs once before any instance exists, so BasePath is set before Awake passes it to
         /// OtherLoader.
