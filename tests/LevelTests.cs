@@ -1,5 +1,7 @@
+using System.IO;
 using FistVR;
 using RalvaRix.BubbleLevelSet;
+using RalvaRix.NightForcePlus;
 using UnityEngine;
 using Xunit;
 using ScopeLevel = RalvaRix.BubbleLevelScope.BubbleLevelScope;
@@ -51,6 +53,15 @@ public class LevelTests
         level.customPivot = new GameObject().transform;
         attachment.gameObject.SendMessage("FixedUpdate");
         return (bubble.transform.eulerAngles.z - bubbleAngles.z + 540) % 360 - 180;
+    }
+
+    [Fact]
+    public void PluginLoadRegistersItsBundle()
+    {
+        new GameObject().AddComponent<NightForcePlusPlugin>();
+        Assert.Equal(Path.GetDirectoryName(typeof(NightForcePlusPlugin).Assembly.Location), NightForcePlusPlugin.BasePath);
+        Assert.NotNull(NightForcePlusPlugin.Logger);
+        Assert.Contains(Path.Combine(NightForcePlusPlugin.BasePath, "fenrerio-nightforceplus"), OtherLoader.OtherLoader.Bundles);
     }
 
     [Fact]
